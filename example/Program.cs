@@ -134,7 +134,7 @@ public static class Program
         foreach (var o in Engine.objects.Where(o => o.GetComponent<MonoBehaviour>() != null || o.GetComponent<Camera>() != null))
         {
             var p = o.transform.position;
-            var name = o.transform.parent == null || o.name.EndsWith("(Clone)") ? o.name : o.transform.parent.name + "/" + o.name;
+            var name = o.transform.parent == null ? o.name : o.transform.parent.name + "/" + o.name;
             Console.WriteLine($"{name} ({p.x:0.##}, {p.y:0.##}, {p.z:0.##}) {o.GetComponent<Animator>()?.told}");
         }
         Console.WriteLine("obstacles laid: " + Engine.objects.Count(o => o.name.EndsWith("(Clone)")));

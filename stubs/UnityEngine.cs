@@ -21,7 +21,7 @@ namespace UnityEngine
         {
             Time.deltaTime = deltaTime;
             frameCount++;
-            var scripts = objects.ToArray().SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray();
+            var scripts = objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray();
             foreach (var s in scripts.Where(s => !s.started))
             {
                 s.started = true;
@@ -74,7 +74,7 @@ namespace UnityEngine
         /// <summary>Calls the named method, private ones too, on each script of this object.</summary>
         public void SendMessage(string methodName, object value)
         {
-            foreach (var script in components.OfType<MonoBehaviour>().ToArray())
+            foreach (var script in components.OfType<MonoBehaviour>())
                 script.Find(methodName)?.Invoke(script, new[] { value });
         }
     }

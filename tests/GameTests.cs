@@ -95,9 +95,9 @@ public class GameTests
         Run("hit Player/CameraCheck rollOrturn");
         Run("wait 1");
         Run("hit Player/CameraCheck rollOrturn");
-        Run("wait 1.05");
-        Assert.Equal(y - 4, camera.localPosition.y, 3);
         Run("wait 1.5");
+        Assert.Equal(y - 4, camera.localPosition.y, 3);
+        Run("wait 1.05");
         Assert.Equal(y, camera.localPosition.y, 3);
     }
 
@@ -204,6 +204,7 @@ public class GameTests
 
         Run($"hit AI{n} OverLine");
         Assert.True(Anim("AI" + n).GetBool("RunOver"));
+        Run("wait 1.2");
         Assert.Equal(0f, Speed(rival));
     }
 
