@@ -20,7 +20,7 @@ public class AIController1 : MonoBehaviour
     /// <summary>
     /// Seconds left in the turn cooldown; reset to 1 each time it expires.
     /// </summary>
-    private float codetime = 1;
+    private float cooldown = 1;
     /// <summary>
     /// Lane offset in steps of 2 local units; AIturn1 keeps it within -1..1 by stepping back toward
     /// the centre from either side.
@@ -169,11 +169,11 @@ public class AIController1 : MonoBehaviour
         // it drains faster than one second.
         if (!CanTurn)
         {
-            codetime -= Time.deltaTime;
-            if (codetime <= 0)
+            cooldown -= Time.deltaTime;
+            if (cooldown <= 0)
             {
                 CanTurn = true;
-                codetime = 1f;
+                cooldown = 1f;
             }
         }
 
@@ -189,7 +189,7 @@ public class AIController2 : MonoBehaviour
     private int JumpHeight = 5;
     private bool CanRun = true;
     public static bool CanTurn = true;
-    private float codetime = 1;
+    private float cooldown = 1;
     private int Local = 0;
     ParamData param;
     void Start()
@@ -303,11 +303,11 @@ public class AIController2 : MonoBehaviour
         }
         if (!CanTurn)
         {
-            codetime -= Time.deltaTime;
-            if (codetime <= 0)
+            cooldown -= Time.deltaTime;
+            if (cooldown <= 0)
             {
                 CanTurn = true;
-                codetime = 1f;
+                cooldown = 1f;
             }
         }
 
@@ -323,7 +323,7 @@ public class AIController3 : MonoBehaviour
     private int JumpHeight = 5;
     private bool CanRun = true;
     public static bool CanTurn = true;
-    private float codetime = 1;
+    private float cooldown = 1;
     private int Local = 0;
     ParamData param;
     void Start()
@@ -434,11 +434,11 @@ public class AIController3 : MonoBehaviour
         }
         if (!CanTurn)
         {
-            codetime -= Time.deltaTime;
-            if (codetime <= 0)
+            cooldown -= Time.deltaTime;
+            if (cooldown <= 0)
             {
                 CanTurn = true;
-                codetime = 1f;
+                cooldown = 1f;
             }
         }
 
@@ -454,7 +454,7 @@ public class AIController4 : MonoBehaviour
     private int JumpHeight = 5;
     private bool CanRun = true;
     public static bool CanTurn = true;
-    private float codetime = 1;
+    private float cooldown = 1;
     private int Local = 0;
     ParamData param;
     void Start()
@@ -565,11 +565,11 @@ public class AIController4 : MonoBehaviour
         }
         if (!CanTurn)
         {
-            codetime -= Time.deltaTime;
-            if (codetime <= 0)
+            cooldown -= Time.deltaTime;
+            if (cooldown <= 0)
             {
                 CanTurn = true;
-                codetime = 1f;
+                cooldown = 1f;
             }
         }
 

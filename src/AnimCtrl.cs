@@ -7,13 +7,13 @@ public class AnimCtrl : MonoBehaviour
     Animator anim;
     bool cannext;
     int index;
-    float codetime;
+    float countdown;
 
     void Start()
     {
         // cannext starts false, so the first move only fires after this 1–3 second countdown runs
         // out.
-        codetime = Random.Range(1f, 3);
+        countdown = Random.Range(1f, 3);
         anim = GetComponent<Animator>();
         StartCoroutine("ChangeAnim");
     }
@@ -64,11 +64,11 @@ public class AnimCtrl : MonoBehaviour
         {
             // The timer pauses while a move is pending and resumes after the coroutine clears
             // cannext.
-            codetime -= Time.deltaTime;
-            if (codetime <= 0)
+            countdown -= Time.deltaTime;
+            if (countdown <= 0)
             {
                 cannext = true;
-                codetime = Random.Range(1f, 3f);
+                countdown = Random.Range(1f, 3f);
             }
         }
     }

@@ -34,8 +34,8 @@ public class PlayerController : MonoBehaviour
     private bool cameraMove = false;
     private bool CanJump = true;
     private bool CanRool = true;
-    private float jumpcodetime = 1;
-    private float roolcodetime = 0.8f;
+    private float jumpcooldown = 1;
+    private float rollcooldown = 0.8f;
     private string jump = "";
     private string rool = "";
     private bool canplayturn = true;
@@ -88,20 +88,20 @@ public class PlayerController : MonoBehaviour
 
         if (!CanJump)
         {
-            jumpcodetime -= Time.deltaTime;
-            if (jumpcodetime <= 0)
+            jumpcooldown -= Time.deltaTime;
+            if (jumpcooldown <= 0)
             {
                 CanJump = true;
-                jumpcodetime = 1f;
+                jumpcooldown = 1f;
             }
         }
         if (!CanRool)
         {
-            roolcodetime -= Time.deltaTime;
-            if (roolcodetime <= 0)
+            rollcooldown -= Time.deltaTime;
+            if (rollcooldown <= 0)
             {
                 CanRool = true;
-                roolcodetime = 0.8f;
+                rollcooldown = 0.8f;
             }
         }
     }
@@ -162,7 +162,7 @@ public class PlayerController : MonoBehaviour
                     CanJump = false;
                     // Jumping re-enables slide right away so a slide can cut a jump short.
                     CanRool = true;
-                    roolcodetime = 1f;
+                    rollcooldown = 1f;
                     canplayturn = false;
                     StartCoroutine("UpdateTurn");
                 }
@@ -193,7 +193,7 @@ public class PlayerController : MonoBehaviour
                     StartCoroutine("Slide");
                     CanRool = false;
                     CanJump = true;
-                    jumpcodetime = 1f;
+                    jumpcooldown = 1f;
                     canplayturn = false;
                     StartCoroutine("UpdateTurn");
                 }
