@@ -8,7 +8,7 @@ using DG.Tweening;
 /// </summary>
 public class AIController1 : MonoBehaviour
 {
-    private Animator AIAnmi;
+    private Animator AIAnim;
     public int RunSpeed = 10;
     private int JumpHeight = 5;
     private bool CanRun = true;
@@ -30,7 +30,7 @@ public class AIController1 : MonoBehaviour
     ParamData param;
     void Start()
     {
-        AIAnmi = GetComponent<Animator>();
+        AIAnim = GetComponent<Animator>();
         param = new ParamData(0);
        // Handlers are added here and never removed, so a destroyed runner stays registered with
        // MessageCenter.
@@ -102,7 +102,7 @@ public class AIController1 : MonoBehaviour
     }
     private void AIjump()
     {
-        AIAnmi.Play("Jump1");
+        AIAnim.Play("Jump1");
         // DOMoveY targets world y 5; the two Yoyo loops rise in 0.5 s and fall back to the
         // starting y in another 0.5 s.
         transform.DOMoveY(JumpHeight, 0.5f).SetLoops(2, LoopType.Yoyo);
@@ -111,7 +111,7 @@ public class AIController1 : MonoBehaviour
     private void AIroll()
     {
         // State name must match the Animator exactly, spelling included.
-        AIAnmi.Play("Rool2");
+        AIAnim.Play("Rool2");
         StartCoroutine("Slide");
     }
     /// <summary>
@@ -138,10 +138,10 @@ public class AIController1 : MonoBehaviour
         CanRun = false;
         if (other.CompareTag("OverLine"))
         {
-            AIAnmi.SetBool("RunOver", true);
+            AIAnim.SetBool("RunOver", true);
             return;
         }
-        AIAnmi.Play("AIdie");
+        AIAnim.Play("AIdie");
         StartCoroutine("ReStart");
     }
     /// <summary>
@@ -184,7 +184,7 @@ public class AIController1 : MonoBehaviour
 /// </summary>
 public class AIController2 : MonoBehaviour
 {
-    private Animator AIAnmi;
+    private Animator AIAnim;
     private int RunSpeed = 10;
     private int JumpHeight = 5;
     private bool CanRun = true;
@@ -194,7 +194,7 @@ public class AIController2 : MonoBehaviour
     ParamData param;
     void Start()
     {
-        AIAnmi = GetComponent<Animator>();
+        AIAnim = GetComponent<Animator>();
         param = new ParamData(0);
         MessageCenter.AddMsgListener("AIturn2", AIturn2);
         MessageCenter.AddMsgListener("AIjumpOrturn2", AIjumpOrturn2);
@@ -255,13 +255,13 @@ public class AIController2 : MonoBehaviour
 
     private void AIjump()
     {
-        AIAnmi.Play("Jump1");
+        AIAnim.Play("Jump1");
         transform.DOMoveY(JumpHeight, 0.5f).SetLoops(2, LoopType.Yoyo);
     }
 
     private void AIroll()
     {
-        AIAnmi.Play("Rool2");
+        AIAnim.Play("Rool2");
         StartCoroutine("Slide");
     }
     IEnumerator Slide()
@@ -280,10 +280,10 @@ public class AIController2 : MonoBehaviour
         CanRun = false;
         if (other.CompareTag("OverLine"))
         {
-            AIAnmi.SetBool("RunOver", true);
+            AIAnim.SetBool("RunOver", true);
             return;
         }
-        AIAnmi.Play("AIdie");
+        AIAnim.Play("AIdie");
         StartCoroutine("ReStart");
     }
     IEnumerator ReStart()
@@ -318,7 +318,7 @@ public class AIController2 : MonoBehaviour
 /// </summary>
 public class AIController3 : MonoBehaviour
 {
-    private Animator AIAnmi;
+    private Animator AIAnim;
     private int RunSpeed = 10;
     private int JumpHeight = 5;
     private bool CanRun = true;
@@ -328,7 +328,7 @@ public class AIController3 : MonoBehaviour
     ParamData param;
     void Start()
     {
-        AIAnmi = GetComponent<Animator>();
+        AIAnim = GetComponent<Animator>();
         param = new ParamData(0);
         MessageCenter.AddMsgListener("AIturn3", AIturn3);
         MessageCenter.AddMsgListener("AIjumpOrturn3", AIjumpOrturn3);
@@ -387,13 +387,13 @@ public class AIController3 : MonoBehaviour
     }
     private void AIjump()
     {
-        AIAnmi.Play("Jump1");
+        AIAnim.Play("Jump1");
         transform.DOMoveY(JumpHeight, 0.5f).SetLoops(2, LoopType.Yoyo);
     }
 
     private void AIroll()
     {
-        AIAnmi.Play("Rool2");
+        AIAnim.Play("Rool2");
         StartCoroutine("Slide");
     }
     IEnumerator Slide()
@@ -411,10 +411,10 @@ public class AIController3 : MonoBehaviour
         CanRun = false;
         if (other.CompareTag("OverLine"))
         {
-            AIAnmi.SetBool("RunOver", true);
+            AIAnim.SetBool("RunOver", true);
             return;
         }
-        AIAnmi.Play("AIdie");
+        AIAnim.Play("AIdie");
         StartCoroutine("ReStart");
     }
     IEnumerator ReStart()
@@ -449,7 +449,7 @@ public class AIController3 : MonoBehaviour
 /// </summary>
 public class AIController4 : MonoBehaviour
 {
-    private Animator AIAnmi;
+    private Animator AIAnim;
     private int RunSpeed = 10;
     private int JumpHeight = 5;
     private bool CanRun = true;
@@ -459,7 +459,7 @@ public class AIController4 : MonoBehaviour
     ParamData param;
     void Start()
     {
-        AIAnmi = GetComponent<Animator>();
+        AIAnim = GetComponent<Animator>();
         param = new ParamData(0);
         MessageCenter.AddMsgListener("AIturn4", AIturn4);
         MessageCenter.AddMsgListener("AIjumpOrturn4", AIjumpOrturn4);
@@ -518,13 +518,13 @@ public class AIController4 : MonoBehaviour
     }
     private void AIjump()
     {
-        AIAnmi.Play("Jump1");
+        AIAnim.Play("Jump1");
         transform.DOMoveY(JumpHeight, 0.5f).SetLoops(2, LoopType.Yoyo);
     }
 
     private void AIroll()
     {
-        AIAnmi.Play("Rool2");
+        AIAnim.Play("Rool2");
         StartCoroutine("Slide");
     }
     IEnumerator Slide()
@@ -542,10 +542,10 @@ public class AIController4 : MonoBehaviour
         CanRun = false;
         if (other.CompareTag("OverLine"))
         {
-            AIAnmi.SetBool("RunOver", true);
+            AIAnim.SetBool("RunOver", true);
             return;
         }
-        AIAnmi.Play("AIdie");
+        AIAnim.Play("AIdie");
         StartCoroutine("ReStart");
     }
     IEnumerator ReStart()

@@ -8,7 +8,7 @@ using DG.Tweening;
 /// </summary>
 public class PlayerController : MonoBehaviour
 {
-    private Animator playerAnmi;
+    private Animator playerAnim;
     private CapsuleCollider playercollider;
 
     /// <summary>
@@ -45,7 +45,7 @@ public class PlayerController : MonoBehaviour
     void Start()
     {
         playercollider = GetComponent<CapsuleCollider>();
-        playerAnmi = GetComponent<Animator>();
+        playerAnim = GetComponent<Animator>();
         InitAnim();
     }
 
@@ -73,16 +73,16 @@ public class PlayerController : MonoBehaviour
                     }
                     else
                     {
-                        DoJmpOrRoll();
+                        DoJumpOrRoll();
                     }
                 }
             }
             else
             {
-                if (playerAnmi.GetBool("RunningL"))
-                    playerAnmi.SetBool("RunningL", false);
-                if (playerAnmi.GetBool("RunningR"))
-                    playerAnmi.SetBool("RunningR", false);
+                if (playerAnim.GetBool("RunningL"))
+                    playerAnim.SetBool("RunningL", false);
+                if (playerAnim.GetBool("RunningR"))
+                    playerAnim.SetBool("RunningR", false);
             }
         }
 
@@ -131,7 +131,7 @@ public class PlayerController : MonoBehaviour
                 transform.DOMoveX(PlayerX, 0.4f);
                 if (canplayturn)
                 {
-                    playerAnmi.Play("Turn_R3");//向右动画
+                    playerAnim.Play("Turn_R3");//向右动画
                 }
             }
             else
@@ -140,7 +140,7 @@ public class PlayerController : MonoBehaviour
                 transform.DOMoveX(PlayerX, 0.4f);
                 if (canplayturn)
                 {
-                    playerAnmi.Play("Turn_L3");//向左动画
+                    playerAnim.Play("Turn_L3");//向左动画
                 }
             }
         }
@@ -149,7 +149,7 @@ public class PlayerController : MonoBehaviour
     /// <summary>
     /// 上下移动
     /// </summary>
-    private void DoJmpOrRoll()
+    private void DoJumpOrRoll()
     {
         if (Mathf.Abs(DisY) >= MinY)
         {
@@ -157,7 +157,7 @@ public class PlayerController : MonoBehaviour
             {
                 if (CanJump)
                 {
-                    playerAnmi.Play(jump);   //跳跃动画
+                    playerAnim.Play(jump);   //跳跃动画
                     transform.DOMoveY(JumpHeight, 0.5f).SetLoops(2, LoopType.Yoyo).SetId("jump");//标记为跳跃位移
                     CanJump = false;
                     // Jumping re-enables slide right away so a slide can cut a jump short.
@@ -178,7 +178,7 @@ public class PlayerController : MonoBehaviour
                     if (transform.position.x != PlayerX)
                         transform.DOMoveX(PlayerX, 0.1f);
 
-                    playerAnmi.Play(rool);//滑铲动画
+                    playerAnim.Play(rool);//滑铲动画
                     // Slide costs 4 speed only at 10 or more, so repeated slides cannot drive
                     // speed down to zero.
                     if (RunSpeed >= 10)
@@ -235,13 +235,13 @@ public class PlayerController : MonoBehaviour
             CanRun = false;
 
             cameraMove = true;
-            playerAnmi.SetBool("Idle", true);
+            playerAnim.SetBool("Idle", true);
             StartCoroutine("CameraOverMove");
         }
         else
         {
             CanRun = false;
-            playerAnmi.Play("AIdie");
+            playerAnim.Play("AIdie");
             StartCoroutine("ReStart");
         }
     }
