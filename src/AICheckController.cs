@@ -25,7 +25,7 @@ public class AIController1 : MonoBehaviour
     /// Lane offset in steps of 2 local units; AIturn1 keeps it within -1..1 by stepping back toward
     /// the centre from either side.
     /// </summary>
-    private int Local = 0;
+    private int Lane = 0;
 
     ParamData param;
     void Start()
@@ -73,7 +73,7 @@ public class AIController1 : MonoBehaviour
     {
         // Set before moving so the Update cooldown starts this frame.
         CanTurn = false;
-        if (Local == 0)
+        if (Lane == 0)
         {
             // Random.Range with int bounds excludes the upper bound, so this picks 1 or 2, an even
             // left/right split from the centre lane.
@@ -82,7 +82,7 @@ public class AIController1 : MonoBehaviour
             else
                 TurnLeft();
         }
-        else if (Local == 1)
+        else if (Lane == 1)
             TurnLeft();
         else
             TurnRight();
@@ -93,12 +93,12 @@ public class AIController1 : MonoBehaviour
         // Moves relative to the current local x, so a turn started mid-tween lands off the 2-unit
         // grid.
         transform.DOLocalMoveX(transform.localPosition.x - 2, 0.5f);
-        Local--;
+        Lane--;
     }
     private void TurnRight()
     {
         transform.DOLocalMoveX(transform.localPosition.x + 2, 0.5f);
-        Local++;
+        Lane++;
     }
     private void AIjump()
     {
@@ -190,7 +190,7 @@ public class AIController2 : MonoBehaviour
     private bool CanRun = true;
     public static bool CanTurn = true;
     private float cooldown = 1;
-    private int Local = 0;
+    private int Lane = 0;
     ParamData param;
     void Start()
     {
@@ -228,14 +228,14 @@ public class AIController2 : MonoBehaviour
     private void AIturn2(ParamData data)
     {
         CanTurn = false;
-        if (Local == 0)
+        if (Lane == 0)
         {
             if (Random.Range(1, 3) == 1)
                 TurnRight();
             else
                 TurnLeft();
         }
-        else if (Local == 1)
+        else if (Lane == 1)
             TurnLeft();
         else
             TurnRight();
@@ -244,13 +244,13 @@ public class AIController2 : MonoBehaviour
     private void TurnLeft()
     {
         transform.DOLocalMoveX(transform.localPosition.x - 2, 0.5f);
-        Local--;
+        Lane--;
     }
 
     private void TurnRight()
     {
         transform.DOLocalMoveX(transform.localPosition.x + 2, 0.5f);
-        Local++;
+        Lane++;
     }
 
     private void AIjump()
@@ -324,7 +324,7 @@ public class AIController3 : MonoBehaviour
     private bool CanRun = true;
     public static bool CanTurn = true;
     private float cooldown = 1;
-    private int Local = 0;
+    private int Lane = 0;
     ParamData param;
     void Start()
     {
@@ -362,14 +362,14 @@ public class AIController3 : MonoBehaviour
     private void AIturn3(ParamData data)
     {
         CanTurn = false;
-        if (Local == 0)
+        if (Lane == 0)
         {
             if (Random.Range(1, 3) == 1)
                 TurnRight();
             else
                 TurnLeft();
         }
-        else if (Local == 1)
+        else if (Lane == 1)
             TurnLeft();
         else
             TurnRight();
@@ -378,12 +378,12 @@ public class AIController3 : MonoBehaviour
     private void TurnLeft()
     {
         transform.DOLocalMoveX(transform.localPosition.x - 2, 0.5f);
-        Local--;
+        Lane--;
     }
     private void TurnRight()
     {
         transform.DOLocalMoveX(transform.localPosition.x + 2, 0.5f);
-        Local++;
+        Lane++;
     }
     private void AIjump()
     {
@@ -455,7 +455,7 @@ public class AIController4 : MonoBehaviour
     private bool CanRun = true;
     public static bool CanTurn = true;
     private float cooldown = 1;
-    private int Local = 0;
+    private int Lane = 0;
     ParamData param;
     void Start()
     {
@@ -493,14 +493,14 @@ public class AIController4 : MonoBehaviour
     private void AIturn4(ParamData data)
     {
         CanTurn = false;
-        if (Local == 0)
+        if (Lane == 0)
         {
             if (Random.Range(1, 3) == 1)
                 TurnRight();
             else
                 TurnLeft();
         }
-        else if (Local == 1)
+        else if (Lane == 1)
             TurnLeft();
         else
             TurnRight();
@@ -509,12 +509,12 @@ public class AIController4 : MonoBehaviour
     private void TurnLeft()
     {
         transform.DOLocalMoveX(transform.localPosition.x - 2, 0.5f);
-        Local--;
+        Lane--;
     }
     private void TurnRight()
     {
         transform.DOLocalMoveX(transform.localPosition.x + 2, 0.5f);
-        Local++;
+        Lane++;
     }
     private void AIjump()
     {
