@@ -6,7 +6,7 @@ public class BirthObstacle : MonoBehaviour
 {
 	private GameObject Jump1;
 	private GameObject Jump2;
-	private GameObject jumpOrrool;
+	private GameObject jumpOrRoll;
 
 	private void Awake()
 	{
@@ -14,7 +14,7 @@ public class BirthObstacle : MonoBehaviour
 		// then throws.
 		Jump1 =Resources.Load<GameObject>("Obstacles/Jump1");
 		Jump2 = Resources.Load<GameObject>("Obstacles/Jump2");
-		jumpOrrool = Resources.Load<GameObject>("Obstacles/JumpOrRool");
+		jumpOrRoll = Resources.Load<GameObject>("Obstacles/JumpOrRool");
 	}
 	void Start()
 	{
@@ -32,10 +32,10 @@ public class BirthObstacle : MonoBehaviour
 			// Range(1, 5) gives 1..4, so 1 in 4 rows is a single full-width JumpOrRool at x 0.
 			if (Random.Range(1, 5) == 1)//概率出现
 			{
-				 GameObject fb3 = Instantiate(jumpOrrool);
-				fb3.transform.SetParent(transform);
+				 GameObject obstacle = Instantiate(jumpOrRoll);
+				obstacle.transform.SetParent(transform);
 				// The prefab's own y is kept; only x and z are set.
-				fb3.transform.position = new Vector3(0, fb3.transform.position.y, z);
+				obstacle.transform.position = new Vector3(0, obstacle.transform.position.y, z);
 			}
 			else
 			{
@@ -47,15 +47,15 @@ public class BirthObstacle : MonoBehaviour
 					{
 						if (Random.Range(1, 3) == 1)
 						{
-							GameObject fb3 = Instantiate(Jump2);
-							fb3.transform.SetParent(transform);
-							fb3.transform.position = new Vector3(x, fb3.transform.position.y, z);
+							GameObject obstacle = Instantiate(Jump2);
+							obstacle.transform.SetParent(transform);
+							obstacle.transform.position = new Vector3(x, obstacle.transform.position.y, z);
 						}
 						else
 						{
-							 GameObject fb1 = Instantiate(Jump1);
-							fb1.transform.SetParent(transform);
-							fb1.transform.position = new Vector3(x, fb1.transform.position.y, z);
+							 GameObject obstacle = Instantiate(Jump1);
+							obstacle.transform.SetParent(transform);
+							obstacle.transform.position = new Vector3(x, obstacle.transform.position.y, z);
 						}
 					}
 				}

@@ -33,11 +33,11 @@ public class PlayerController : MonoBehaviour
     private bool CanRun = true;
     private bool cameraMove = false;
     private bool CanJump = true;
-    private bool CanRool = true;
+    private bool CanRoll = true;
     private float jumpcooldown = 1;
     private float rollcooldown = 0.8f;
     private string jump = "";
-    private string rool = "";
+    private string roll = "";
     private bool canplayturn = true;
     private bool IsSpeedUp = false;
 
@@ -95,12 +95,12 @@ public class PlayerController : MonoBehaviour
                 jumpcooldown = 1f;
             }
         }
-        if (!CanRool)
+        if (!CanRoll)
         {
             rollcooldown -= Time.deltaTime;
             if (rollcooldown <= 0)
             {
-                CanRool = true;
+                CanRoll = true;
                 rollcooldown = 0.8f;
             }
         }
@@ -161,7 +161,7 @@ public class PlayerController : MonoBehaviour
                     transform.DOMoveY(JumpHeight, 0.5f).SetLoops(2, LoopType.Yoyo).SetId("jump");//标记为跳跃位移
                     CanJump = false;
                     // Jumping re-enables slide right away so a slide can cut a jump short.
-                    CanRool = true;
+                    CanRoll = true;
                     rollcooldown = 1f;
                     canplayturn = false;
                     StartCoroutine("UpdateTurn");
@@ -169,7 +169,7 @@ public class PlayerController : MonoBehaviour
             }
             else
             {
-                if (CanRool)
+                if (CanRoll)
                 {
                     // Kills the jump tween without completing it, so the DOMoveY below can bring
                     // the player down.
@@ -178,7 +178,7 @@ public class PlayerController : MonoBehaviour
                     if (transform.position.x != PlayerX)
                         transform.DOMoveX(PlayerX, 0.1f);
 
-                    playerAnim.Play(rool);//滑铲动画
+                    playerAnim.Play(roll);//滑铲动画
                     // Slide costs 4 speed only at 10 or more, so repeated slides cannot drive
                     // speed down to zero.
                     if (RunSpeed >= 10)
@@ -191,7 +191,7 @@ public class PlayerController : MonoBehaviour
                     }
                     transform.DOMoveY(0, 0.2f);//复原
                     StartCoroutine("Slide");
-                    CanRool = false;
+                    CanRoll = false;
                     CanJump = true;
                     jumpcooldown = 1f;
                     canplayturn = false;
@@ -292,6 +292,6 @@ public class PlayerController : MonoBehaviour
         // Animation state names come from the saved race settings, so they must exist in this
         // Animator.
         jump = RaceInitAndSave.Instance.Jump;
-        rool = RaceInitAndSave.Instance.Rool;
+        roll = RaceInitAndSave.Instance.Roll;
     }
 }

@@ -6,5 +6,5 @@ public class RaceInitAndSave
     public static readonly RaceInitAndSave Instance = new RaceInitAndSave();
 
     public string Jump = Animations.Jump1.ToString();
-    public string Rool = Animations.Rool1.ToString();
+    public string Roll = Animations.Rool1.ToString();
 }

@@ -6,7 +6,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each job through the scripts as the example joins them: its scenes, frames, touches and contacts.</summary>
+/// <summary>The game through the scripts as the example joins them: its scenes, frames, touches and contacts.</summary>
 public class GameTests
 {
     static void Run(string line) => Assert.Null(Program.Run(line));
@@ -123,7 +123,7 @@ public class GameTests
 
         Run("swipe 0 -200");
         var body = player.GetComponent<CapsuleCollider>();
-        Assert.Equal(RaceInitAndSave.Instance.Rool, Anim("Player").state);
+        Assert.Equal(RaceInitAndSave.Instance.Roll, Anim("Player").state);
         Assert.Equal(0f, body.height);
         Assert.InRange(Speed(player), 9f, 11f);
         Run("wait 0.7");
